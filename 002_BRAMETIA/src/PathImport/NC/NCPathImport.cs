@@ -1,0 +1,129 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.IO;
+using BRAMETIA.Common.Drawing;
+using BRAMETIA.GCode;
+
+namespace BRAMETIA.PathImport.NC
+{
+    [PathImportAttribute("NC", ".nc")]
+    public class NCPathImport : PathImport
+    {
+        /// <summary>
+        /// Reads an NC file and keeps only the passes of the first tool block as 2D paths, while
+        /// Rect spans every collected point.
+        /// </summary>
+        public override void LoadFile(string path, byte[] content = null)
+        {
+            string code = string.Empty;
+            // With no bytes given, the text is read from the path; bytes are decoded with the
+            // system default code page.
+            if (content == null || content.Length == 0) //本地文件，兼容abs2topath没有转成二进制
+                code = File.ReadAllText(path);
+            else
+                code = Encoding.Default.GetString(content);
+            GCodeReader r = new GCodeReader(code);
+
+            // True while lines are being appended to the pass that was last opened.
+            bool isFirst = false;
+            double minx = double.MaxValue;
+            // The maxima start at 0, not at double.MinValue, so all-negative coordinates leave the
+            // right and bottom edges at 0.
+            double maxx = 0;
+            double miny = double.MaxValue;
+            double maxy = 0;
+
+            List<GCodeLineGroup> list = new List<GCodeLineGroup>();
+            List<List<GCodeLineGroup>> rv = new List<List<GCodeLineGroup>>() { list };
+
+            // Depth of the first plunge; later passes at any other depth are skipped, so only one
+            // cutting depth is imported.
+            double old = 0;
+            bool isOneTop = true;
+            foreach (GCodeLine line in r.Lines)
+            {
+                // Only the first line can open a second list, when it selects T2; isOneTop turns
+                // false after that line.
+                if (line.Items.ContainsKey("T") && line.Items["T"].Value == 2 && isOneTop)
+                {
+                    list = new List<GCodeLineGroup>();
+                    rv.Add(list);
+                }
+
+                isOneTop = false;
+
+                if (list == null)
+                    continue;
+
+                // A line without Z closes the current pass.
+                if (!line.Items.ContainsKey("Z"))
+                {
+                    isFirst = false;
+                    continue;
+                }
+                // A negative Z after a gap starts a new pass at the recorded depth.
+                if (!isFirst && line.Items["Z"].Value < 0)//表示步进了
+                {
+                    if (old == 0)
+                        old = line.Items["Z"].Value.Value;
+
+                    if (old != line.Items["Z"].Value.Value)
+                        continue;
+
+                    list.Add(new GCodeLineGroup());
+                    isFirst = true;
+                }
+                else
+                {
+                    // Z at or above zero means the tool has lifted, which ends the pass.
+                    if (line.Items["Z"].Value >= 0)
+                    {
+                        isFirst = false;
+                        continue;
+                    }
+                }
+
+                GCodeLineGroup group = list.LastOrDefault();
+                if (group != null)
+                {
+                    group.Items.Add(line);
+                    // Every line taken into a pass must carry X and Y, or Value.Value throws.
+                    double x = line.Items["X"].Value.Value;
+                    double y = line.Items["Y"].Value.Value;
+                    if (x < minx)
+                        minx = x;
+                    if (x > maxx)
+                        maxx = x;
+                    if (y < miny)
+                        miny = y;
+                    if (y > maxy)
+                        maxy = y;
+                }
+            }
+
+            // Y maps to Top and Bottom, so Top holds the smaller Y.
+            Rect.Left = minx;
+            Rect.Right = maxx;
+            Rect.Top = miny;
+            Rect.Bottom = maxy;
+
+            Paths = new List<List<DoublePoint>>();
+            // Only the first tool list becomes Paths; anything collected after T2 feeds Rect
+            // alone.
+            foreach (var group in rv[0])
+            {
+                List<DoublePoint> tmpList = new List<DoublePoint>();
+                foreach (GCodeLine line in group.Items)
+                {
+                    double x = line.Items["X"].Value.Value;
+                    double y = line.Items["Y"].Value.Value;
+                    tmpList.Add(new DoublePoint(x, y));
+                }
+                Paths.Add(tmpList);
+            }
+
+            CleanPaths();
+        }
+    }
+}
