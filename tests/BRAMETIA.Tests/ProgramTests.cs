@@ -1,0 +1,68 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace BRAMETIA.Tests
+{
+    public class ProgramTests
+    {
+        static readonly string Out = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../out"));
+
+        static string Run(string exe, string input)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", $"\"{exe}\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            };
+            using (Process process = Process.Start(info))
+            {
+                process.StandardInput.Write(input);
+                process.StandardInput.Close();
+                // Ends when every process writing to the pipe, BRAMETIA.exe included, has ended.
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
+        }
+
+        static string WriteSample()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".NC");
+            File.WriteAllText(path, NCPathImportTests.Sample);
+            return path;
+        }
+
+        [Fact]
+        public void Launcher_StartsBrametiaFromItsBinFolder()
+        {
+            string nc = WriteSample();
+            string output = Run(Path.Combine(Out, "BRAMETIABootstrap.exe"), nc + "\n\n");
+
+            Assert.Equal(Path.ChangeExtension(nc, ".gcode"), output.Trim());
+            Assert.True(File.Exists(Path.ChangeExtension(nc, ".gcode")));
+        }
+
+        [Fact]
+        public void Main_WritesGCodeBesideTheNCFile_AndRejectsAnUnknownExtension()
+        {
+            string nc = WriteSample();
+            string output = Run(Path.Combine(Out, "bin", "BRAMETIA.exe"), nc + "\nmodel.dxf\n\n");
+
+            string gcodePath = Path.ChangeExtension(nc, ".gcode");
+            Assert.Equal(new[] { gcodePath, "File type not supported: model.dxf" }, output.Trim().Split('\n'));
+            string gcode = File.ReadAllText(gcodePath).Replace("\r", "");
+            // The change start block, with the temperature filled in.
+            Assert.StartsWith("\nM109 S210\nG21\nG90\nM82\nM107\nG28 X0 Y0\nG28 Z0\nG92 A0\nG92 B0\nG0 F4800 Z0.4\n", gcode);
+            // Layer 1 at the offset coordinates and first-layer speed, with rising A values.
+            Assert.Contains("\nG1 F1800 X-100 Y-150 A0\nG1 F1800 X-90 Y-150 A0.94041\nG1 F1800 X-90 Y-140 A1.88082\n", gcode);
+            // At FilamentChange1 the change retract of A, then the switch to B; back to A at FilamentChange2.
+            Assert.Matches(@"\nG0 F4800 Z10\n;New Group\nG1 F3300 A[\d.]+\nG0 F4800 Z10\n;New Group\nG0 F4800 Z10\nG92 A0\nG92 B0\nG0 F4800 X0 Y0\nG1 F1200 B130\nG0 F4800 X-100 Y-150\nG0 F4800 Z10\nG1 F1200 B130.2\n", gcode);
+            Assert.Contains("\nG92 B0\nG0 F4800 X0 Y0\nG1 F1200 A130\n", gcode);
+            Assert.Contains("\nG0 F4800 Z28\n", gcode);
+            Assert.EndsWith("\nG91\nG0 Z+10\nG28 X0 Y0\n", gcode);
+        }
+    }
+}
