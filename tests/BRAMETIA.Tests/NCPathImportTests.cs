@@ -45,6 +45,11 @@ G0 Z5
                     import.Paths.Select(p => string.Join(" ", p.Select(d => $"{d.X},{d.Y}"))));
                 Assert.Equal(new[] { 0.0, 30, 0, 12 }, new[] { import.Rect.Left, import.Rect.Right, import.Rect.Top, import.Rect.Bottom });
             }
+
+            // With every X and Y negative, Right and Bottom are still the largest values.
+            NCPathImport negative = new NCPathImport();
+            negative.LoadFile(null, Encoding.UTF8.GetBytes("G1 X-10 Y-20 Z-1\nG1 X-5 Y-20 Z-1\nG1 X-5 Y-15 Z-1\n"));
+            Assert.Equal(new[] { -10.0, -5, -20, -15 }, new[] { negative.Rect.Left, negative.Rect.Right, negative.Rect.Top, negative.Rect.Bottom });
         }
     }
 }

@@ -45,10 +45,9 @@ namespace BRAMETIA.GCode
 
         public override string ToString()
         {
-            // Uses the parameterless ToString, which gives the type name, not G-code.
             string result = string.Empty;
             foreach (GCodeLine gcodeLine in Lines)
-                result += gcodeLine.ToString() + "\r\n";
+                result += gcodeLine.Code + "\r\n";
             return result;
         }
     }

@@ -28,11 +28,9 @@ namespace BRAMETIA.PathImport.NC
             // True while lines are being appended to the pass that was last opened.
             bool isFirst = false;
             double minx = double.MaxValue;
-            // The maxima start at 0, not at double.MinValue, so all-negative coordinates leave the
-            // right and bottom edges at 0.
-            double maxx = 0;
+            double maxx = double.MinValue;
             double miny = double.MaxValue;
-            double maxy = 0;
+            double maxy = double.MinValue;
 
             List<GCodeLineGroup> list = new List<GCodeLineGroup>();
             List<List<GCodeLineGroup>> rv = new List<List<GCodeLineGroup>>() { list };
