@@ -14,7 +14,8 @@ namespace BRAMETIA.Bootstrap
             // Quoted so a path with spaces arrives as one argument.
             string dllOutput = string.Format("\"{0}\"", process);
 
-            Process.Start(exe, dllOutput);
+            // Waits, so BRAMETIA.exe keeps the terminal it reads its paths from.
+            Process.Start(exe, dllOutput).WaitForExit();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace BRAMETIA.Tests
     {
         static readonly string Out = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../out"));
 
-        static string Run(string exe, string input)
+        static Process Start(string exe)
         {
             ProcessStartInfo info = new ProcessStartInfo("mono", $"\"{exe}\"")
             {
@@ -17,15 +17,7 @@ namespace BRAMETIA.Tests
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true
             };
-            using (Process process = Process.Start(info))
-            {
-                process.StandardInput.Write(input);
-                process.StandardInput.Close();
-                // Ends when every process writing to the pipe, BRAMETIA.exe included, has ended.
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return output;
-            }
+            return Process.Start(info);
         }
 
         static string WriteSample()
@@ -36,20 +28,31 @@ namespace BRAMETIA.Tests
         }
 
         [Fact]
-        public void Launcher_StartsBrametiaFromItsBinFolder()
+        public void Launcher_StartsBrametiaFromItsBinFolder_AndWaitsForIt()
         {
             string nc = WriteSample();
-            string output = Run(Path.Combine(Out, "BRAMETIABootstrap.exe"), nc + "\n\n");
-
-            Assert.Equal(Path.ChangeExtension(nc, ".gcode"), output.Trim());
-            Assert.True(File.Exists(Path.ChangeExtension(nc, ".gcode")));
+            using (Process launcher = Start(Path.Combine(Out, "BRAMETIABootstrap.exe")))
+            {
+                launcher.StandardInput.WriteLine(nc);
+                launcher.StandardInput.Flush();
+                Assert.Equal(Path.ChangeExtension(nc, ".gcode"), launcher.StandardOutput.ReadLine());
+                // Still running while BRAMETIA.exe waits for the next path.
+                Assert.False(launcher.HasExited);
+                launcher.StandardInput.Close();
+                launcher.WaitForExit();
+            }
         }
 
         [Fact]
         public void Main_WritesGCodeBesideTheNCFile_AndRejectsAnUnknownExtension()
         {
             string nc = WriteSample();
-            string output = Run(Path.Combine(Out, "bin", "BRAMETIA.exe"), nc + "\nmodel.dxf\n\n");
+            string output;
+            using (Process process = Start(Path.Combine(Out, "bin", "BRAMETIA.exe")))
+            {
+                process.StandardInput.Write(nc + "\nmodel.dxf\n\n");
+                output = process.StandardOutput.ReadToEnd();
+            }
 
             string gcodePath = Path.ChangeExtension(nc, ".gcode");
             Assert.Equal(new[] { gcodePath, "File type not supported: model.dxf" }, output.Trim().Split('\n'));
