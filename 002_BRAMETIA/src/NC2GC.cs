@@ -36,12 +36,9 @@ namespace BRAMETIA
             // first line of a path the travel from the previous path's end; the first copy is
             // layer 1, the second copy, reached from the last path's end, every later layer.
             StringBuilder text = new StringBuilder();
-            for (int copy = 0; copy < 2; copy++)
-            {
-                foreach (DoublePoint point in Paths.SelectMany(p => p))
-                    text.AppendLine($"G1 X{point.X} Y{point.Y}");
-            }
-            List<GCodeLine> lines = new GCodeReader(text.ToString()).Lines;
+            foreach (DoublePoint point in Paths.SelectMany(p => p))
+                text.AppendLine($"G1 X{point.X} Y{point.Y}");
+            List<GCodeLine> lines = new GCodeReader(text.ToString() + text).Lines;
             List<GCodeLineGroup> groups = new List<GCodeLineGroup>();
             int index = 0;
             foreach (List<DoublePoint> path in Paths.Concat(Paths))
