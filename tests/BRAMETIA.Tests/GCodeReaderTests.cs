@@ -20,6 +20,8 @@ namespace BRAMETIA.Tests
             // Measured from the line kept before it: 0 after the comment, 5 after a move.
             Assert.Equal(new double[] { 0, 0, 0, 5 }, reader.Lines.Select(l => l.Distance));
             Assert.Equal("g1 X10.50 Y0\r\n;note\r\nG0 X13.5 Y4\r\nG0 X16.5 Y8\r\n", reader.ToString());
+            // Two spaces in a row leave no empty word.
+            Assert.Equal(new[] { "G", "X" }, new GCodeLine("G1  X5").Items.Keys);
         }
     }
 

@@ -50,6 +50,12 @@ G0 Z5
             NCPathImport negative = new NCPathImport();
             negative.LoadFile(null, Encoding.UTF8.GetBytes("G1 X-10 Y-20 Z-1\nG1 X-5 Y-20 Z-1\nG1 X-5 Y-15 Z-1\n"));
             Assert.Equal(new[] { -10.0, -5, -20, -15 }, new[] { negative.Rect.Left, negative.Rect.Right, negative.Rect.Top, negative.Rect.Bottom });
+
+            // A plunge without X and Y starts where the tool stands; what T2 cuts feeds Rect alone.
+            NCPathImport tools = new NCPathImport();
+            tools.LoadFile(null, Encoding.UTF8.GetBytes("G0 X5 Y0 Z5\nG1 Z-1\nG1 X10 Y0 Z-1\nG0 Z5\nT2\nG1 X50 Y50 Z-1\nG1 X60 Y50 Z-1\n"));
+            Assert.Equal(new[] { "5,0 10,0" }, tools.Paths.Select(p => string.Join(" ", p.Select(d => $"{d.X},{d.Y}"))));
+            Assert.Equal(new[] { 5.0, 60, 0, 50 }, new[] { tools.Rect.Left, tools.Rect.Right, tools.Rect.Top, tools.Rect.Bottom });
         }
     }
 }

@@ -91,9 +91,10 @@ namespace BRAMETIA.GCode
             }
             else
             {
-                // Splits on single spaces, and each word takes its position as its output order.
+                // Splits on spaces, skipping empty words, and each word takes its position as its
+                // output order.
                 int i = 0;
-                foreach (string v in code.Trim().Split(' '))
+                foreach (string v in code.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     var item = new GCodeItem(v);
                     item.Order = i;

@@ -39,20 +39,30 @@ namespace BRAMETIA.PathImport.NC
             // cutting depth is imported.
             double old = 0;
             bool isOneTop = true;
+            // Where the tool stands, from X0 Y0 until a line gives X or Y.
+            GCodeItem lastX = new GCodeItem("X0");
+            GCodeItem lastY = new GCodeItem("Y0");
             foreach (GCodeLine line in r.Lines)
             {
-                // Only the first line can open a second list, when it selects T2; isOneTop turns
-                // false after that line.
+                // The first line that selects T2 opens a second list; isOneTop turns false then,
+                // so only one is opened.
                 if (line.Items.ContainsKey("T") && line.Items["T"].Value == 2 && isOneTop)
                 {
                     list = new List<GCodeLineGroup>();
                     rv.Add(list);
+                    isOneTop = false;
                 }
-
-                isOneTop = false;
 
                 if (list == null)
                     continue;
+
+                // A line that leaves out X or Y keeps where the tool stands.
+                if (!line.Items.ContainsKey("X"))
+                    line.Items.Add("X", lastX);
+                if (!line.Items.ContainsKey("Y"))
+                    line.Items.Add("Y", lastY);
+                lastX = line.Items["X"];
+                lastY = line.Items["Y"];
 
                 // A line without Z closes the current pass.
                 if (!line.Items.ContainsKey("Z"))
@@ -86,7 +96,6 @@ namespace BRAMETIA.PathImport.NC
                 if (group != null)
                 {
                     group.Items.Add(line);
-                    // Every line taken into a pass must carry X and Y, or Value.Value throws.
                     double x = line.Items["X"].Value.Value;
                     double y = line.Items["Y"].Value.Value;
                     if (x < minx)
@@ -100,6 +109,9 @@ namespace BRAMETIA.PathImport.NC
                 }
             }
 
+            // With no point collected, Rect stays empty.
+            if (minx > maxx)
+                minx = maxx = miny = maxy = 0;
             // Y maps to Top and Bottom, so Top holds the smaller Y.
             Rect.Left = minx;
             Rect.Right = maxx;
