@@ -39,10 +39,5 @@ namespace BRAMETIA.GCode
             else
                 Code = code;
         }
-
-        public override string ToString()
-        {
-            return base.ToString();
-        }
     }
 }

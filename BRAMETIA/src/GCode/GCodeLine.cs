@@ -76,8 +76,7 @@ namespace BRAMETIA.GCode
                 sb.AppendFormat("{1}", writerConfig.LineNum, temp.ToString());
             }
             writerConfig.LastGCodeLine = this;
-            string result = sb.ToString();
-            return result;
+            return sb.ToString();
         }
 
         protected virtual void Init(string code)

@@ -8,7 +8,7 @@ namespace BRAMETIA.GCode
     /// </summary>
     public class GCodeRetreatLineGroup : IGCodeWriter
     {
-        private GCodeLine moveGCodeLine = new MoveGCodeLine(false);
+        private GCodeLine moveGCodeLine;
 
         public GCodeRetreatLineGroup(GCodeLine moveGCodeLine)
         {

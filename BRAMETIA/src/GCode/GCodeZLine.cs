@@ -20,8 +20,7 @@ namespace BRAMETIA.GCode
             double gcodeZ = writerConfig.Z;
             if (!IsMinus)
                 gcodeZ = writerConfig.Z + config.RetreatZ;
-            string result = string.Format("G{1} F{3} Z{2}", writerConfig.LineNum, 0, gcodeZ, config.MoveSpeed * 60);
-            return result;
+            return string.Format("G{1} F{3} Z{2}", writerConfig.LineNum, 0, gcodeZ, config.MoveSpeed * 60);
         }
     }
 }
