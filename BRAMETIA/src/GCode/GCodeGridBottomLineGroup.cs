@@ -18,10 +18,10 @@ namespace BRAMETIA.GCode
                 return string.Empty;
 
             double nc2gcWidth = writerConfig.Right - writerConfig.Left;
-            double nc2gcHeigth = writerConfig.Bottom - writerConfig.Top;
+            double nc2gcHeight = writerConfig.Bottom - writerConfig.Top;
             // The width plus the height sets the number of diagonals. Example: 40 + 30 with a grid
             // of 10 gives count 7, so the lines run for i from 1 to 6.
-            double distance = nc2gcWidth + nc2gcHeigth;
+            double distance = nc2gcWidth + nc2gcHeight;
             double count = distance / config.BottomGridSize;
             StringBuilder sb = new StringBuilder();
 
@@ -31,61 +31,61 @@ namespace BRAMETIA.GCode
                 // Clearing the last point makes the first move of each line carry Distance 0, so
                 // nothing is extruded for the jump onto the diagonal.
                 MoveGCodeLine.G1.Reset();
-                double right = writerConfig.Left + i * config.BottomGridSize;
-                double left = right - writerConfig.Right;
-                if (right > writerConfig.Right) right = writerConfig.Right;
-                if (left < 0) left = 0;
-                left += writerConfig.Top;
+                double startX = writerConfig.Left + i * config.BottomGridSize;
+                double startY = startX - writerConfig.Right;
+                if (startX > writerConfig.Right) startX = writerConfig.Right;
+                if (startY < 0) startY = 0;
+                startY += writerConfig.Top;
 
-                double bottom = writerConfig.Top + i * config.BottomGridSize;
-                double top = bottom - writerConfig.Bottom;
-                if (bottom > writerConfig.Bottom) bottom = writerConfig.Bottom;
-                if (top < 0) top = 0;
-                top += writerConfig.Left;
+                double endY = writerConfig.Top + i * config.BottomGridSize;
+                double endX = endY - writerConfig.Bottom;
+                if (endY > writerConfig.Bottom) endY = writerConfig.Bottom;
+                if (endX < 0) endX = 0;
+                endX += writerConfig.Left;
 
                 // Every other line swaps its ends, so consecutive lines are printed in opposite
                 // directions.
                 if (i % 2 == 0)
                 {
-                    double t = top;
-                    double b = bottom;
-                    top = right;
-                    bottom = left;
-                    right = t;
-                    left = b;
+                    double x = endX;
+                    double y = endY;
+                    endX = startX;
+                    endY = startY;
+                    startX = x;
+                    startY = y;
                 }
-                sb.AppendLine(MoveGCodeLine.G1.ToString(config, writerConfig, right, left));
-                sb.AppendLine(MoveGCodeLine.G1.ToString(config, writerConfig, top, bottom));
+                sb.AppendLine(MoveGCodeLine.G1.ToString(config, writerConfig, startX, startY));
+                sb.AppendLine(MoveGCodeLine.G1.ToString(config, writerConfig, endX, endY));
             }
 
             //垂直
             for (int i = 1; i < count; i++)
             {
                 MoveGCodeLine.G1.Reset();
-                double right = writerConfig.Left + i * config.BottomGridSize;
-                double left = right - writerConfig.Right;
-                if (right > writerConfig.Right) right = writerConfig.Right;
-                if (left < 0) left = 0;
-                left = writerConfig.Bottom - left;
+                double startX = writerConfig.Left + i * config.BottomGridSize;
+                double startY = startX - writerConfig.Right;
+                if (startX > writerConfig.Right) startX = writerConfig.Right;
+                if (startY < 0) startY = 0;
+                startY = writerConfig.Bottom - startY;
 
-                double bottom = writerConfig.Bottom - i * config.BottomGridSize;
-                double top = writerConfig.Top - bottom;
-                if (bottom < writerConfig.Top) bottom = writerConfig.Top;
-                if (top < 0) top = 0;
-                top += writerConfig.Left;
+                double endY = writerConfig.Bottom - i * config.BottomGridSize;
+                double endX = writerConfig.Top - endY;
+                if (endY < writerConfig.Top) endY = writerConfig.Top;
+                if (endX < 0) endX = 0;
+                endX += writerConfig.Left;
 
                 if (i % 2 == 0)
                 {
-                    double t = top;
-                    double b = bottom;
-                    top = right;
-                    bottom = left;
-                    right = t;
-                    left = b;
+                    double x = endX;
+                    double y = endY;
+                    endX = startX;
+                    endY = startY;
+                    startX = x;
+                    startY = y;
                 }
 
-                sb.AppendLine(MoveGCodeLine.G1.ToString(config, writerConfig, right, left));
-                sb.AppendLine(MoveGCodeLine.G1.ToString(config, writerConfig, top, bottom));
+                sb.AppendLine(MoveGCodeLine.G1.ToString(config, writerConfig, startX, startY));
+                sb.AppendLine(MoveGCodeLine.G1.ToString(config, writerConfig, endX, endY));
             }
             return sb.ToString();
         }
