@@ -26,31 +26,31 @@ namespace BRAMETIA.PathImport.NC
             GCodeReader r = new GCodeReader(code);
 
             // True while lines are being appended to the pass that was last opened.
-            bool isFirst = false;
+            bool inPass = false;
             double minx = double.MaxValue;
             double maxx = double.MinValue;
             double miny = double.MaxValue;
             double maxy = double.MinValue;
 
             List<GCodeLineGroup> list = new List<GCodeLineGroup>();
-            List<List<GCodeLineGroup>> rv = new List<List<GCodeLineGroup>>() { list };
+            List<List<GCodeLineGroup>> toolLists = new List<List<GCodeLineGroup>>() { list };
 
             // Depth of the first plunge; later passes at any other depth are skipped, so only one
             // cutting depth is imported.
-            double old = 0;
-            bool isOneTop = true;
+            double depth = 0;
+            bool isFirstTool = true;
             // Where the tool stands, from X0 Y0 until a line gives X or Y.
             GCodeItem lastX = new GCodeItem("X0");
             GCodeItem lastY = new GCodeItem("Y0");
             foreach (GCodeLine line in r.Lines)
             {
-                // The first line that selects T2 opens a second list; isOneTop turns false then,
-                // so only one is opened.
-                if (line.Items.ContainsKey("T") && line.Items["T"].Value == 2 && isOneTop)
+                // The first line that selects T2 opens a second list; isFirstTool turns false
+                // then, so only one is opened.
+                if (line.Items.ContainsKey("T") && line.Items["T"].Value == 2 && isFirstTool)
                 {
                     list = new List<GCodeLineGroup>();
-                    rv.Add(list);
-                    isOneTop = false;
+                    toolLists.Add(list);
+                    isFirstTool = false;
                 }
 
                 if (list == null)
@@ -67,27 +67,27 @@ namespace BRAMETIA.PathImport.NC
                 // A line without Z closes the current pass.
                 if (!line.Items.ContainsKey("Z"))
                 {
-                    isFirst = false;
+                    inPass = false;
                     continue;
                 }
                 // A negative Z after a gap starts a new pass at the recorded depth.
-                if (!isFirst && line.Items["Z"].Value < 0)//表示步进了
+                if (!inPass && line.Items["Z"].Value < 0)//表示步进了
                 {
-                    if (old == 0)
-                        old = line.Items["Z"].Value.Value;
+                    if (depth == 0)
+                        depth = line.Items["Z"].Value.Value;
 
-                    if (old != line.Items["Z"].Value.Value)
+                    if (depth != line.Items["Z"].Value.Value)
                         continue;
 
                     list.Add(new GCodeLineGroup());
-                    isFirst = true;
+                    inPass = true;
                 }
                 else
                 {
                     // Z at or above zero means the tool has lifted, which ends the pass.
                     if (line.Items["Z"].Value >= 0)
                     {
-                        isFirst = false;
+                        inPass = false;
                         continue;
                     }
                 }
@@ -121,7 +121,7 @@ namespace BRAMETIA.PathImport.NC
             Paths = new List<List<DoublePoint>>();
             // Only the first tool list becomes Paths; anything collected after T2 feeds Rect
             // alone.
-            foreach (var group in rv[0])
+            foreach (var group in toolLists[0])
             {
                 List<DoublePoint> tmpList = new List<DoublePoint>();
                 foreach (GCodeLine line in group.Items)
