@@ -12,10 +12,10 @@ namespace BRAMETIA.Bootstrap
             // MainModule.FileName is absolute, so Path.Combine returns it unchanged.
             string process = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Process.GetCurrentProcess().MainModule.FileName);
             // Quoted so a path with spaces arrives as one argument.
-            string dllOutput = string.Format("\"{0}\"", process);
+            string arguments = string.Format("\"{0}\"", process);
 
             // Waits, so BRAMETIA.exe keeps the terminal it reads its paths from.
-            Process.Start(exe, dllOutput).WaitForExit();
+            Process.Start(exe, arguments).WaitForExit();
         }
     }
 }
