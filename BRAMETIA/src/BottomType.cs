@@ -9,7 +9,7 @@ namespace BRAMETIA
         /// </summary>
         Distance,
         /// <summary>
-        /// The default config uses this mode; no shown writer acts on it.
+        /// The default config uses this mode; no writer acts on it.
         /// </summary>
         Brim
     }
